@@ -56,11 +56,11 @@ namespace Cyvevia.Utils.Foretagsplatsen.Communication.Source.CoClasses
                 resourceName = Thread.CurrentThread.CurrentCulture.Name;
                 resourceName = resourceName.Substring(resourceName.IndexOf("-") + 1) + "_" + name;
             }
-            // The fallback to the bare name only runs if the lookup throws. A prefixed key that is
-            // missing returns null instead and is passed on as null.
+            // Falls back to the bare name when the prefixed key is missing (null) or the lookup
+            // throws.
             try
             {
-                return (Resources.ResourceManager.GetString(resourceName));
+                return (Resources.ResourceManager.GetString(resourceName) ?? Resources.ResourceManager.GetString(name));
             }
             catch 
             {
@@ -349,6 +349,27 @@ namespace Cyvevia.Utils.Foretagsplatsen.Communication.Source.CoClasses
         }
 
         /// <summary>
+        /// Walks the folder tree depth-first, as DirectoryExist does, for the file whose path less
+        /// its first four characters equals searchPath; null when there is none.
+        /// </summary>
+        private global::Foretagsplatsen.Api2.Entities.Documents.DocumentFile FindFile(global::Foretagsplatsen.Api2.Entities.Documents.DocumentFolder doc, string searchPath)
+        {
+            foreach (var item in doc.children)
+            {
+                var found = item as global::Foretagsplatsen.Api2.Entities.Documents.DocumentFile;
+                if (found != null && found.path.Substring(4).Equals(searchPath))
+                    return (found);
+                if (item is global::Foretagsplatsen.Api2.Entities.Documents.DocumentFolder)
+                {
+                    found = FindFile(item as global::Foretagsplatsen.Api2.Entities.Documents.DocumentFolder, searchPath);
+                    if (found != null)
+                        return (found);
+                }
+            }
+            return (null);
+        }
+
+        /// <summary>
         /// dirPath holds folders separated by ';'. Each one is made if it does not already exist
         /// anywhere in the company tree. Returns "" on success or a localized message.
         /// </summary>
@@ -458,17 +479,13 @@ namespace Cyvevia.Utils.Foretagsplatsen.Communication.Source.CoClasses
                 if (overwriteExisting)
                 {
                     var currentCompanyDocuments = resource.Get();
-                    // Only top-level files are searched, and paths are compared after cutting off
-                    // their first four characters, so a file in a subfolder is never found and is
-                    // created again.
-                    foreach (var item in currentCompanyDocuments.children)
+                    // The folders below the root are searched too, and paths are compared after
+                    // cutting off their first four characters.
+                    var item = FindFile(currentCompanyDocuments, document.path);
+                    if (item != null)
                     {
-                        if (item is global::Foretagsplatsen.Api2.Entities.Documents.DocumentFile && item.path.Substring(4).Equals(document.path))
-                        {
-                            document.id = item.id;
-                            exists = true;
-                            break;
-                        }
+                        document.id = item.id;
+                        exists = true;
                     }
                 }
                 if (exists)

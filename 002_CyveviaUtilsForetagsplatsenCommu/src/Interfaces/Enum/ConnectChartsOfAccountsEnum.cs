@@ -8,7 +8,7 @@ namespace Cyvevia.Utils.Foretagsplatsen.Communication.Source.Interfaces.Enum
         /// <summary>
         /// The values are explicit, so COM callers can pass 0, 1 or 2 directly.
         /// </summary>
-        None = 0,
+        OnlyForNewYears = 0,
         LastYear = 1,
         AllYears = 2
     }

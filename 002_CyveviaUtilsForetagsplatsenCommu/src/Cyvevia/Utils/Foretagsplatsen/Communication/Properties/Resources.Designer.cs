@@ -1427,9 +1427,9 @@ namespace Cyvevia.Utils.Foretagsplatsen.Communication.Properties {
             }
         }
         
-        internal static string SE_SE_UploadDocumentPath_EmptyFile {
+        internal static string SE_UploadDocumentPath_EmptyFile {
             get {
-                return ResourceManager.GetString("SE_SE_UploadDocumentPath_EmptyFile", resourceCulture);
+                return ResourceManager.GetString("SE_UploadDocumentPath_EmptyFile", resourceCulture);
             }
         }
         
