@@ -81,7 +81,7 @@ namespace Foretagsplatsen.Api2
             return (user);
         }
 
-        public MeResource GetMeResource() { return (new MeResource(User())); }
+        public MeResource GetMeResource() { User(); return (new MeResource()); }
         public AgencyResource GetAgencyResource() { return (new AgencyResource(User())); }
         public AgencyCompanyResource GetAgencyCompanyResource(Agency agency) { return (new AgencyCompanyResource(User(), agency == null ? null : agency.shortName)); }
         public SieImportResource GetSieImportResource() { return (new SieImportResource(User())); }

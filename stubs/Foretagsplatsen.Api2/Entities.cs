@@ -11,11 +11,6 @@ namespace Foretagsplatsen.Api2.Entities
         public DateTime end { get; set; }
     }
 
-    public class User
-    {
-        public string userName { get; set; }
-    }
-
     public class Agency
     {
         public string name { get; set; }

@@ -14,15 +14,12 @@ using Foretagsplatsen.Api2.Entities.SieImport;
 
 namespace Foretagsplatsen.Api2
 {
+    /// <summary>
+    /// The signed-in user; the callers only get it, to prove the token.
+    /// </summary>
     public class MeResource
     {
-        private readonly string user;
-        internal MeResource(string user) { this.user = user; }
-
-        public User Get()
-        {
-            return (new User { userName = user });
-        }
+        internal MeResource() { }
     }
 
     public class AgencyResource
