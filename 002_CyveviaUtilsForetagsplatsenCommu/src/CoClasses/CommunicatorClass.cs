@@ -106,22 +106,25 @@ namespace Cyvevia.Utils.Foretagsplatsen.Communication.Source.CoClasses
             {
                 var credentials = new global::Foretagsplatsen.Api2.OAuthCredentials("YOUR_CONSUMER_KEY", "YOUR_CONSUMER_SECRET") { Token = storageToken };
                 var oauthRestClient = new global::Foretagsplatsen.Api2.OAuthRestClient(credentials, Constants.BaseUrl);
+                var previousClient = CurrentApiClient.Client;
                 CurrentApiClient.Client = new global::Foretagsplatsen.Api2.ApiClient(oauthRestClient);
                 try
                 {
                     try
                     {
-                        // The client is already installed before this check. Only the generic
-                        // catch clears it again; after an authorization or API failure it stays
-                        // set.
+                        // The client is already installed before this check. After an
+                        // authorization or API failure the previous client is put back; the
+                        // generic catch clears it.
                         CurrentApiClient.Client.GetMeResource();
                     }
                     catch (global::Foretagsplatsen.Api2.Exceptions.OAuthAuthorizationException)
                     {
+                        CurrentApiClient.Client = previousClient;
                         return InitReuseResultEnum.AuthorizationFailed;
                     }
                     catch (global::Foretagsplatsen.Api2.Exceptions.ApiException ex)
                     {
+                        CurrentApiClient.Client = previousClient;
                         // "Forbidden" means the token is valid but the user has no access to the
                         // service, so it is reported the same way as a rejected token.
                         if (ex.TypeOfError == "Forbidden")
