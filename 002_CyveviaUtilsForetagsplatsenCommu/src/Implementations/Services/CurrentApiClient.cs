@@ -27,17 +27,15 @@ namespace Cyvevia.Utils.Foretagsplatsen.Communication.Source.Implementations.Ser
         /// </summary>
         public static AccessToken ParseStorageString(string accessTokenStorageString)
         {
-            const int tokenLenghtStamp = 72;
-            if (accessTokenStorageString.Length != tokenLenghtStamp)
+            const int storageStringLength = 72;
+            if (accessTokenStorageString.Length != storageStringLength)
                 return null;
-            const int maxLenght = 36;
-            var tokenStringComponents = new[] { accessTokenStorageString.Substring(0, maxLenght),
-                                                accessTokenStorageString.Substring(maxLenght, maxLenght) };
+            const int partLength = 36;
 
             return new AccessToken
             {
-                Token = tokenStringComponents[0],
-                TokenSecret = tokenStringComponents[1]
+                Token = accessTokenStorageString.Substring(0, partLength),
+                TokenSecret = accessTokenStorageString.Substring(partLength, partLength)
             };
         }
     }
