@@ -79,7 +79,7 @@ namespace Cyvevia.Utils.Foretagsplatsen.Communication.Source.CoClasses
             global::Foretagsplatsen.Api2.OAuthService service;
             try
             {
-                service = new global::Foretagsplatsen.Api2.OAuthService("YOUR_CONSUMER_KEY", "YOUR_CONSUMER_SECRET", Constants.BaseUrl, string.Empty);
+                service = new global::Foretagsplatsen.Api2.OAuthService(Constants.Key, Constants.Secret, Constants.BaseUrl, string.Empty);
                 credentials = service.GetCredentials(username, password);
             }
             catch (global::Foretagsplatsen.Api2.Exceptions.OAuthConsumerException)
@@ -104,7 +104,7 @@ namespace Cyvevia.Utils.Foretagsplatsen.Communication.Source.CoClasses
             var storageToken = TokenParser.ParseStorageString(accessToken);
             if (storageToken != null)
             {
-                var credentials = new global::Foretagsplatsen.Api2.OAuthCredentials("YOUR_CONSUMER_KEY", "YOUR_CONSUMER_SECRET") { Token = storageToken };
+                var credentials = new global::Foretagsplatsen.Api2.OAuthCredentials(Constants.Key, Constants.Secret) { Token = storageToken };
                 var oauthRestClient = new global::Foretagsplatsen.Api2.OAuthRestClient(credentials, Constants.BaseUrl);
                 var previousClient = CurrentApiClient.Client;
                 CurrentApiClient.Client = new global::Foretagsplatsen.Api2.ApiClient(oauthRestClient);
@@ -297,12 +297,10 @@ namespace Cyvevia.Utils.Foretagsplatsen.Communication.Source.CoClasses
         {
             var arr = (System.Array)keyFigureDataObject;
             var keyFigureDataList = new List<global::Foretagsplatsen.Api2.Entities.KeyFigures.KeyFigureData>();
-            IKeyFigureData item;
-            global::Foretagsplatsen.Api2.Entities.KeyFigures.KeyFigureData keyFigureData;
             foreach (var obj in arr)
             {
-                item = obj as IKeyFigureData;
-                keyFigureData = new global::Foretagsplatsen.Api2.Entities.KeyFigures.KeyFigureData();
+                var item = obj as IKeyFigureData;
+                var keyFigureData = new global::Foretagsplatsen.Api2.Entities.KeyFigures.KeyFigureData();
                 keyFigureData.keyFigureInfoId = item.Id;
                 keyFigureData.value = item.Value;
                 keyFigureData.period = new global::Foretagsplatsen.Api2.Entities.Period() { end = item.End, start = item.Start };
@@ -538,8 +536,7 @@ namespace Cyvevia.Utils.Foretagsplatsen.Communication.Source.CoClasses
                 var keyFigureTypeIds = new List<string>();
                 foreach (var obj in arr)
                 {
-                    var item = obj as string;
-                    keyFigureTypeIds.Add(item);
+                    keyFigureTypeIds.Add(obj as string);
                 }
                 var resource = CurrentApiClient.Client.GetCompanyKeyFigurePresetResource(GetCompanyId(agencyId, businessIdentityCode));
                 var preset = new global::Foretagsplatsen.Api2.Entities.KeyFigures.KeyFigurePreset();
