@@ -122,15 +122,15 @@ namespace Cyvevia.Utils.Foretagsplatsen.Communication.Source.CoClasses.Entities.
             return true;
         }
 
-        /// <returns>id of mapped item if sucsessful, null if failed</returns>
+        /// <returns>id of mapped item if successful, null if failed</returns>
         public string AddSubSetAccountGroupReference(string subSetAccountGroupId, string referenceToIChartChild)
         {
-            var kagrpChild = ApiChartOfAccounts.knownGroups.getKnownGroup(subSetAccountGroupId);
-            if (kagrpChild == null) return null;
-            var kagrp = kagrpChild as KnownGroup; if (kagrp == null) return null;
+            var knownGroupChild = ApiChartOfAccounts.knownGroups.getKnownGroup(subSetAccountGroupId);
+            if (knownGroupChild == null) return null;
+            var knownGroup = knownGroupChild as KnownGroup; if (knownGroup == null) return null;
             var found = FindChild(ApiChartOfAccounts.children, referenceToIChartChild);
             if (found == null) return null;
-            kagrp.children.Add(found);
+            knownGroup.children.Add(found);
             return subSetAccountGroupId;
         }
 
@@ -241,10 +241,10 @@ namespace Cyvevia.Utils.Foretagsplatsen.Communication.Source.CoClasses.Entities.
             if (accountIntervalGroupParent == null)
                 return null;
 
-            var anint = new AccountNumberInterval();
-            anint.start = accountNumberInterval.Start;
-            anint.end = accountNumberInterval.End;
-            accountIntervalGroupParent.intervals.Add(anint);
+            var interval = new AccountNumberInterval();
+            interval.start = accountNumberInterval.Start;
+            interval.end = accountNumberInterval.End;
+            accountIntervalGroupParent.intervals.Add(interval);
             return parentId;
         }
 
